@@ -3,7 +3,6 @@ using UnityEngine;
 
 using GoogleMobileAds.Api;
 using System;
-using UnityEngine.UI;
 
 public class GoogleMobileAdsInterstitional : MonoBehaviour
 {
