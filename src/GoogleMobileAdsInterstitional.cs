@@ -90,9 +90,9 @@ public class GoogleMobileAdsInterstitional : MonoBehaviour
 	private void DestroyAdd()
 	{
 		interstitial.Destroy();
-		// This removes only the component and leaves its GameObject behind. Unity then treats
+		// Removes the GameObject that Instance created for this component. Unity then treats
 		// instance as null, so the next Instance call creates a new object.
-		Destroy(this);
+		Destroy(gameObject);
 	}
 
 	public void HandleInterstitialLoaded(object sender, EventArgs args)

@@ -172,7 +172,8 @@ public class OrderGUI
 			//отрисовка кнопки выход
 			if (GUI.Button (orderButtonRect, "ОТМЕНА \n CANCEL"))
 			{
-				// Cancel only changes the screen state here.
+				// Stops the send, so that its late answer can't mark the next order as accepted.
+				SendScreenShot.Instance.StopAllCoroutines();
 				SendScreenShot.Instance.orderWasSendSuccessfully = false;
 				enCurentState = EnCurentGUIState.PRESSD_CONTINUE;
 			}

@@ -19,7 +19,12 @@ public class SendScreenShot : MonoBehaviour
 	static Texture2D tex;
 	public void RenderScreenToTexture()
 	{
+		if (tex != null)
+		{
+			Destroy(tex);
+		}
 		tex = new Texture2D(Screen.width, Screen.height);
+		screenRenderedToTexture = false;
 
 		StartCoroutine("Coroutine_RenderScreenToTexture");
 	}
@@ -29,7 +34,7 @@ public class SendScreenShot : MonoBehaviour
 		// buffer.
 		yield return new WaitForEndOfFrame();
 
-		// A capture happens only while this is false; it is cleared only after a confirmed send.
+		// Cleared by each RenderScreenToTexture call, so every order captures the screen anew.
 		if(screenRenderedToTexture == false)
 		{
 			tex.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
@@ -65,12 +70,12 @@ public class SendScreenShot : MonoBehaviour
 		form.AddField("pngStr", bytesStr);
 		form.AddField("inputText", _inputText);
 
-		WWW www = new WWW("http://orders.example/hats_designer_A/send_mail.php", form);
+		WWW www = new WWW("https://orders.example/hats_designer_A/send_mail.php", form);
 						yield return www;
 						
 						if (www.error == null)
 						{
-			// Clearing this allows the next screenshot to be captured.
+			// The capture has been sent.
 			screenRenderedToTexture = false;
 
 			orderWasSendSuccessfully = true;

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using BigGustave;
 using UnityEngine;
@@ -20,8 +22,8 @@ public class GameTests
 
 	static GameTests()
 	{
-		// HttpClient follows http_proxy, so the shop's URL reaches the replacement server on this port.
-		Environment.SetEnvironmentVariable("http_proxy", $"http://127.0.0.1:{port}");
+		// The stand-in engine sends the shop's requests to the replacement server on this port.
+		Environment.SetEnvironmentVariable("WWW_SERVER", $"127.0.0.1:{port}");
 	}
 
 	static int FreePort()
@@ -165,7 +167,16 @@ public class GameTests
 	{
 		File.Delete("PlayerPrefs.json");
 		string outbox = Directory.CreateTempSubdirectory().FullName;
-		using Process server = Process.Start("dotnet", $"{Path.Combine(AppContext.BaseDirectory, "OrderServer.dll")} --urls http://127.0.0.1:{port} {outbox}");
+		// The server speaks https only, with a certificate for the shop's host that is trusted while the test runs.
+		using RSA key = RSA.Create(2048);
+		CertificateRequest request = new CertificateRequest("CN=orders.example", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+		using X509Certificate2 certificate = X509CertificateLoader.LoadCertificate(request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).RawData);
+		File.WriteAllText(Path.Combine(outbox, "orders.crt"), certificate.ExportCertificatePem());
+		File.WriteAllText(Path.Combine(outbox, "orders.key"), key.ExportPkcs8PrivateKeyPem());
+		using X509Store trusted = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+		trusted.Open(OpenFlags.ReadWrite);
+		trusted.Add(certificate);
+		using Process server = Process.Start("dotnet", $"{Path.Combine(AppContext.BaseDirectory, "OrderServer.dll")} --urls https://127.0.0.1:{port} --Kestrel:Certificates:Default:Path={outbox}/orders.crt --Kestrel:Certificates:Default:KeyPath={outbox}/orders.key {outbox}");
 		try
 		{
 			for (int i = 0; i < 300 && !Listening(); i++)
@@ -192,10 +203,31 @@ public class GameTests
 			Do("click 10 240");
 			WaitFor("Your order is accepted");
 			Assert.Equal("С ТЕЛЕФОНА:      #2    Ann Lee ann@example.com", File.ReadAllText(Path.Combine(outbox, "order-2.txt")));
+
+			// An order cancelled before its answer came: the answer doesn't count for the next order, which
+			// captures the screen anew.
+			Do("click 10 170");
+			Do("click 10 380");
+			Player.Do("click 10 240");
+			Frames(1);
+			Player.Do("click 10 170");
+			Frames(1);
+			for (int i = 0; i < 500 && !File.Exists(Path.Combine(outbox, "order-3.txt")); i++)
+			{
+				Thread.Sleep(20);
+			}
+			Thread.Sleep(500);
+			Do("click 10 380");
+			Player.Do("click 10 240");
+			Frames(2);
+			Assert.Contains("Wait please", Player.Look());
+			WaitFor("Your order is accepted");
+			Assert.Equal(File.ReadAllBytes(Path.Combine(outbox, "order-1.png")), File.ReadAllBytes(Path.Combine(outbox, "order-4.png")));
 		}
 		finally
 		{
 			server.Kill();
+			trusted.Remove(certificate);
 		}
 	}
 

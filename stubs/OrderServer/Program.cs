@@ -1,6 +1,6 @@
 // A small working replacement of the shop's send_mail.php, which mails each order: this one keeps the order in
 // an outbox folder instead, as order-N.png and order-N.txt, and prints a line for it.
-// dotnet run --project stubs/OrderServer -- --urls http://127.0.0.1:8080 outbox
+// Started over https with a certificate for the shop's host, as the README shows; the last argument is the outbox.
 using System;
 using System.IO;
 using Microsoft.AspNetCore.Builder;

@@ -103,6 +103,8 @@ namespace UnityEngine
 		/// </summary>
 		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body) => Step(new Routine { owner = owner, body = body });
 
+		internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
+
 		static void Step(Routine routine)
 		{
 			routines.Remove(routine);

@@ -6,7 +6,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text.Json;
 using BigGustave;
@@ -164,6 +166,11 @@ namespace UnityEngine
 		public void StartCoroutine(IEnumerator routine)
 		{
 			Player.StartRoutine(this, routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Player.StopRoutines(this);
 		}
 	}
 
@@ -428,12 +435,23 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Posts the form, url-encoded; a coroutine that yields it resumes once the answer came. The http_proxy
-	/// environment variable, which HttpClient follows, points the request at another server.
+	/// Posts the form, url-encoded; a coroutine that yields it resumes once the answer came. The WWW_SERVER
+	/// environment variable (address:port), where set, points every request at that server; the certificate of
+	/// an https server must still be trusted and name the URL's host.
 	/// </summary>
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient();
+		static readonly string server = Environment.GetEnvironmentVariable("WWW_SERVER");
+		static readonly HttpClient client = server == null ? new HttpClient() : new HttpClient(new SocketsHttpHandler
+		{
+			UseProxy = false,
+			ConnectCallback = async (context, token) =>
+			{
+				Socket socket = new Socket(SocketType.Stream, ProtocolType.Tcp);
+				await socket.ConnectAsync(IPEndPoint.Parse(server), token);
+				return new NetworkStream(socket, true);
+			}
+		});
 
 		internal volatile bool isDone;
 
