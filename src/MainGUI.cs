@@ -46,10 +46,7 @@ public class MainGUI : MonoBehaviour {
 	{
 		get
 		{
-			int offsetYAdd = 40;
-			int topOffceYAnd = 0;
-			topOffceYAnd = offsetYAdd;
-			return topOffceYAnd;
+			return 40;
 		}
 	}
 
@@ -57,10 +54,7 @@ public class MainGUI : MonoBehaviour {
 	{
 		get
 		{
-			// Always returns the phone label.
-			string platform = "С САЙТА:";
-			platform = "С ТЕЛЕФОНА:    ";
-			return platform;
+			return "С ТЕЛЕФОНА:    ";
 		}
 	}
 	//говорит компоненту ONGUI, что ему следует рисовать графический интерфейса
@@ -95,7 +89,6 @@ public class MainGUI : MonoBehaviour {
 		float colorTextureWidth = ColorTextureWidthAndroid;
 		#region colorTextures
 		int betweenColorsOffset = 50;
-		colorTextureWidth = ColorTextureWidthAndroid;
 		int sumXLengthColorsOffset = 0;
 		int sumYLengthColorsOffset = 0;
 		for(int i = 0; i < colorTextures.Length; i++)
