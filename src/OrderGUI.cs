@@ -63,7 +63,7 @@ public class OrderGUI
 	{
 		// Only this state adds 25 pixels below the ad offset; the other states draw right at the
 		// offset.
-		topOffsetYCurent += (int)(25 * 1);
+		topOffsetYCurent += 25;
 		int textFieldWidth = 500;
 		int textFieldeHeight = 150;
 		Rect textFieldRect = new Rect (0, topOffsetYCurent, textFieldWidth, textFieldeHeight);

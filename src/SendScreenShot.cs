@@ -37,7 +37,7 @@ public class SendScreenShot : MonoBehaviour
 		// Cleared by each RenderScreenToTexture call, so every order captures the screen anew.
 		if(screenRenderedToTexture == false)
 		{
-			tex.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+			tex.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 			tex.Apply();
 
 			screenRenderedToTexture = true;
